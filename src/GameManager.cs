@@ -191,8 +191,8 @@ public class GameManager : MonoBehaviour
         }
 			
 		   RCC_Settings.Instance.controllerType = RCC_Settings.ControllerType.Mobile;
-		   RCC_Settings.Instance.useSteeringWheelForSteering = false;
-		   RCC_Settings.Instance.useAccelerometerForSteering = false;
+		   RCC_Settings.Instance.useSteeringWheelForSteering = PlayerPrefs.GetInt("Settings") == 1;
+		   RCC_Settings.Instance.useAccelerometerForSteering = PlayerPrefs.GetInt("Settings") == 2;
     }
 
     // Update is called once per frame
@@ -251,7 +251,7 @@ public class GameManager : MonoBehaviour
 			// Unlocks one more level only when the level just played is the furthest one reached.
 			// With Passed 3, finishing level 3 raises it to 4, while replaying level 2 leaves it
 			// at 3.
-			if(PlayerPrefs.GetInt("Passed")>=PlayerPrefs.GetInt("Level")){
+			if(PlayerPrefs.GetInt("Passed")==PlayerPrefs.GetInt("Level")){
 				PlayerPrefs.SetInt ("Passed", PlayerPrefs.GetInt ("Passed") + 1);
 			}
 			coins.SetActive (false);

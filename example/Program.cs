@@ -131,7 +131,7 @@ public static class Program
             {
                 Text text => " \"" + text.text + "\"",
                 Slider slider => " " + slider.value + "/" + slider.maxValue,
-                Button button => button.interactable ? " interactable" : "",
+                Button button => button.interactable ? " interactable" : " not interactable",
                 bl_MiniMapItem item => " size " + item.Size,
                 AudioSource source => source.isPlaying ? " playing" : "",
                 _ => ""

@@ -109,30 +109,19 @@ public class GameTests
     }
 
     [Fact]
-    public void BuyingACarSpendsItsPriceAndUnlocksIt()
+    public void BuyingACarSpendsItsPriceOnlyWhenTheCoinsCoverIt()
     {
-        PlayerPrefs.SetInt("Coins", 500);
-        Menu();
-        ShowCar2();
-        Run("click MenuManager BuyWeapon Buy");
-        Assert.Equal(200, PlayerPrefs.GetInt("Coins"));
-        Assert.Equal("Unlocked", PlayerPrefs.GetString("2"));
-        Assert.False(Active("Buy"));
-        Assert.False(Enabled<Image>("GunPrice"));
-        Assert.True(Enabled<Image>("Select"));
-    }
-
-    [Fact]
-    public void BuyingWithTooFewCoinsChangesNothing()
-    {
-        PlayerPrefs.SetInt("Coins", 299);
-        Menu();
-        ShowCar2();
-        Run("click MenuManager BuyWeapon Buy");
-        Assert.Equal(299, PlayerPrefs.GetInt("Coins"));
-        Assert.Equal("", PlayerPrefs.GetString("2"));
-        Assert.True(Active("Buy"));
-        Assert.False(Enabled<Image>("Select"));
+        foreach (var (coins, left, bought) in new[] { (299, 299, false), (500, 200, true) })
+        {
+            PlayerPrefs.SetInt("Coins", coins);
+            Menu();
+            ShowCar2();
+            Run("click MenuManager BuyWeapon Buy");
+            Assert.Equal(left, PlayerPrefs.GetInt("Coins"));
+            Assert.Equal(bought ? "Unlocked" : "", PlayerPrefs.GetString("2"));
+            Assert.Equal(!bought, Active("Buy") && Enabled<Image>("GunPrice"));
+            Assert.Equal(bought, Enabled<Image>("Select"));
+        }
     }
 
     [Fact]

@@ -212,6 +212,7 @@ public class GameManager : MonoBehaviour
     public void GameOverFunc()
     {
 		if(gameOver_check) {
+			gameOver_check = false;
 			print ("Game Over");
 			coins.SetActive (false);
 			GameOverPanel.SetActive (true);

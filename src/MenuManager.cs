@@ -60,8 +60,8 @@ public class MenuManager : MonoBehaviour
             PlayerPrefs.SetInt("Passed", 1);
         }
 
-        // Levels must hold at least "Passed" buttons, or indexing throws.
-        for (int i = 0; i < PlayerPrefs.GetInt("Passed"); i++)
+        // Passed can exceed the buttons once the last level is finished; the rest are skipped.
+        for (int i = 0; i < PlayerPrefs.GetInt("Passed") && i < Levels.Length; i++)
         {
             Levels[i].interactable = true;
         }

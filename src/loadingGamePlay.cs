@@ -26,6 +26,7 @@ public class loadingGamePlay : MonoBehaviour {
 			Advertisement.Show ();
 			check = 1;
 		}
+		loadSlider.value = async.progress;
 
 	}
 }

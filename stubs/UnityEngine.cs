@@ -254,8 +254,10 @@ namespace UnityEngine
         public static void Quit() => quitAsked = true;
     }
 
+    // The host opens the asked scene after the frame, and the load is then done.
     public class AsyncOperation
     {
+        public float progress => Application.levelAsked == null ? 1f : 0f;
     }
 
     public class Animator : Behaviour

@@ -16,6 +16,7 @@ public class GameTests
     {
         PlayerPrefs.DeleteAll();
         GameManager.Next = 0;
+        Time.time = 0;
         Console.SetOut(output);
     }
 
@@ -209,6 +210,8 @@ public class GameTests
         Assert.Equal(0.0001f, Time.timeScale);
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal(2, Ads());
+        Run("frames 2 0.1");
+        Assert.Equal(2, Ads());
     }
 
     [Fact]
@@ -240,6 +243,11 @@ public class GameTests
             Assert.Equal(0.0001f, Time.timeScale);
         }
         Assert.Equal(4, Ads());
+        PlayerPrefs.SetInt("Passed", 15);
+        Play(15);
+        Run("enter Body1 Ring1", "enter Body1 Ring2", "enter Body1 Finish", "click GameManager NextFunc");
+        Assert.Equal(16, PlayerPrefs.GetInt("Passed"));
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]

@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
 	/// Timescale and volume are put back because the panels left them near zero.
 	/// </summary>
 	public void Restart() {
-		AsyncOperation async = Application.LoadLevelAsync ("GamePlay 2");
+		Application.LoadLevelAsync ("GamePlay 2");
 		Time.timeScale = 1f;
 		AudioListener.volume = 1f;
 	}

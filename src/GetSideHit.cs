@@ -32,12 +32,12 @@ public class GetSideHit : MonoBehaviour {
 		if (col.gameObject.tag == "Player") {
 			// Each hit adds impact speed / 100, e.g. 30 m/s adds 0.3.
 			Damage.value += col.relativeVelocity.magnitude / 100;
-			int val1 = (int)col.relativeVelocity.magnitude;
-			string val3 = val1.ToString () + "  Hit";
-			if (val1 > 0) {
+			int hitSpeed = (int)col.relativeVelocity.magnitude;
+			string hitText = hitSpeed.ToString () + "  Hit";
+			if (hitSpeed > 0) {
 				// Hit text shows at most once per 1.5 seconds; ChangeBool reopens it.
 				if (CanDisplay) {
-					FloatingTextController.CreateFloatingText (val3, Player.transform.transform);
+					FloatingTextController.CreateFloatingText (hitText, Player.transform);
 					Invoke ("ChangeBool", 1.5f);
 					CanDisplay = false;
 				}

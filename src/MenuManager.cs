@@ -155,15 +155,15 @@ public class MenuManager : MonoBehaviour
 
         // The price is parsed from the label text, so the label must hold only an integer. With
         // 500 coins and a price of 300, 200 coins remain.
-        int a = int.Parse(GameObject.Find("GunPrice").GetComponentInChildren<Text>().text);
-        if (PlayerPrefs.GetInt("Coins", 0) < a)
+        int price = int.Parse(GameObject.Find("GunPrice").GetComponentInChildren<Text>().text);
+        if (PlayerPrefs.GetInt("Coins", 0) < price)
         {
             return;
         }
 
         else
         {
-            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 0) - a);
+            PlayerPrefs.SetInt("Coins", PlayerPrefs.GetInt("Coins", 0) - price);
             // The parent's name is the unlock key, and SelectWeapon parses that same name as the
             // car number.
             PlayerPrefs.SetString(buyButton.transform.parent.gameObject.name, "Unlocked");
